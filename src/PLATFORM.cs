@@ -1,0 +1,4 @@
+public enum PLATFORM
+{
+    YOUKE//游客
+}

@@ -1,0 +1,7 @@
+public enum TOOLKIND
+{
+    TIME,
+    BOMB,
+    CUTCOLOR,
+    FINGER
+}
