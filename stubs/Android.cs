@@ -16,20 +16,11 @@ namespace UnityEngine
             mClass = obj == null ? null : obj.GetType();
         }
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            return Wrap<T>(mClass.GetMethod(methodName).Invoke(mObject, args));
-        }
+        public T Call<T>(string methodName, params object[] args) => Wrap<T>(mClass.GetMethod(methodName).Invoke(mObject, args));
 
-        public T Get<T>(string fieldName)
-        {
-            return Wrap<T>(mClass.GetField(fieldName).GetValue(mObject));
-        }
+        public T Get<T>(string fieldName) => Wrap<T>(mClass.GetField(fieldName).GetValue(mObject));
 
-        public T GetStatic<T>(string fieldName)
-        {
-            return Wrap<T>(mClass.GetField(fieldName).GetValue(null));
-        }
+        public T GetStatic<T>(string fieldName) => Wrap<T>(mClass.GetField(fieldName).GetValue(null));
 
         static T Wrap<T>(object value)
         {
@@ -76,20 +67,14 @@ namespace UnityEngine
                 return new JavaString { mValue = sPackageName };
             }
 
-            public PackageManager getPackageManager()
-            {
-                return new PackageManager();
-            }
+            public PackageManager getPackageManager() => new PackageManager();
         }
 
         class JavaString
         {
             public string mValue;
 
-            public string toString()
-            {
-                return mValue;
-            }
+            public string toString() => mValue;
         }
 
         class PackageManager

@@ -49,10 +49,7 @@ public class UICamera : MonoBehaviour
 {
     static UICamera sCurrent;
 
-    public static Camera mainCamera
-    {
-        get { return sCurrent == null ? null : sCurrent.GetComponent<Camera>(); }
-    }
+    public static Camera mainCamera => sCurrent == null ? null : sCurrent.GetComponent<Camera>();
 
     void Awake()
     {

@@ -37,13 +37,13 @@ namespace UnityEngine
                     if (c is MonoBehaviour b && b.mAwoken)
                         live.Add(b);
             foreach (MonoBehaviour b in live)
-                if (b != null && !b.mStarted)
+                if (!b.mStarted)
                 {
                     b.mStarted = true;
                     b.Send("Start");
                 }
             foreach (MonoBehaviour b in live)
-                if (b != null && b.gameObject.activeInHierarchy)
+                if (b.gameObject.activeInHierarchy)
                     b.Send("Update");
             foreach (Timer t in sTimers.ToArray())
                 while (sTimers.Contains(t) && t.mDue <= sTime + 1e-6)
@@ -65,10 +65,7 @@ namespace UnityEngine
             sResources[path] = asset;
         }
 
-        internal static List<GameObject> Scene()
-        {
-            return sObjects.FindAll(go => go.InScene && go.activeInHierarchy);
-        }
+        internal static List<GameObject> Scene() => sObjects.FindAll(go => go.InScene && go.activeInHierarchy);
 
         internal static void After(float delay, float rate, MonoBehaviour owner, string name, Action action)
         {
@@ -80,7 +77,7 @@ namespace UnityEngine
             if (!go.InScene || !go.activeInHierarchy)
                 return;
             foreach (Component c in go.mComponents.ToArray())
-                if (c is MonoBehaviour b && b != null && !b.mAwoken)
+                if (c is MonoBehaviour b && !b.mAwoken)
                 {
                     b.mAwoken = true;
                     b.Send("Awake");
@@ -159,10 +156,7 @@ namespace UnityEngine
             set { mName = value; }
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Copy((GameObject)original);
-        }
+        public static Object Instantiate(Object original) => Engine.Copy((GameObject)original);
 
         public static void Destroy(Object obj)
         {
@@ -179,26 +173,14 @@ namespace UnityEngine
             Engine.Kill(go);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            Engine.After(t, 0, null, null, () => Destroy(obj));
-        }
+        public static void Destroy(Object obj, float t) => Engine.After(t, 0, null, null, () => Destroy(obj));
 
-        static bool Dead(Object o)
-        {
-            return (object)o == null || o.mDestroyed;
-        }
+        static bool Dead(Object o) => (object)o == null || o.mDestroyed;
 
         // A destroyed object equals null, as in Unity
-        public static bool operator ==(Object a, Object b)
-        {
-            return Dead(a) ? Dead(b) : !Dead(b) && (object)a == (object)b;
-        }
+        public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && (object)a == (object)b;
 
-        public static bool operator !=(Object a, Object b)
-        {
-            return !(a == b);
-        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
     }
 
     public sealed class GameObject : Object
@@ -227,20 +209,11 @@ namespace UnityEngine
             }
         }
 
-        internal bool activeInHierarchy
-        {
-            get { return mActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
+        internal bool activeInHierarchy => mActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public bool activeSelf
-        {
-            get { return mActive; }
-        }
+        public bool activeSelf => mActive;
 
-        public AudioSource audio
-        {
-            get { return GetComponent<AudioSource>(); }
-        }
+        public AudioSource audio => GetComponent<AudioSource>();
 
         public void SetActive(bool value)
         {
@@ -287,25 +260,16 @@ namespace UnityEngine
                     b.Send(methodName);
         }
 
-        public static GameObject Find(string name)
-        {
-            return Engine.Scene().Find(go => go.name == name);
-        }
+        public static GameObject Find(string name) => Engine.Scene().Find(go => go.name == name);
     }
 
     public class Component : Object
     {
         internal GameObject mGameObject;
 
-        public GameObject gameObject
-        {
-            get { return mGameObject; }
-        }
+        public GameObject gameObject => mGameObject;
 
-        public Transform transform
-        {
-            get { return mGameObject.transform; }
-        }
+        public Transform transform => mGameObject.transform;
 
         public override string name
         {
@@ -313,15 +277,9 @@ namespace UnityEngine
             set { mGameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return mGameObject.tag; }
-        }
+        public string tag => mGameObject.tag;
 
-        public AudioSource audio
-        {
-            get { return mGameObject.audio; }
-        }
+        public AudioSource audio => mGameObject.audio;
 
         public T GetComponent<T>() where T : Component
         {
@@ -354,25 +312,13 @@ namespace UnityEngine
             }
         }
 
-        public int childCount
-        {
-            get { return mChildren.Count; }
-        }
+        public int childCount => mChildren.Count;
 
-        public Transform GetChild(int index)
-        {
-            return mChildren[index];
-        }
+        public Transform GetChild(int index) => mChildren[index];
 
-        public Transform FindChild(string name)
-        {
-            return mChildren.Find(child => child.name == name);
-        }
+        public Transform FindChild(string name) => mChildren.Find(child => child.name == name);
 
-        public IEnumerator GetEnumerator()
-        {
-            return mChildren.ToArray().GetEnumerator();
-        }
+        public IEnumerator GetEnumerator() => mChildren.ToArray().GetEnumerator();
 
         // Position and scale in the scene, through the parents' positions and scales
         internal void World(out Vector3 position, out Vector3 scale)
@@ -393,27 +339,21 @@ namespace UnityEngine
         internal bool mAwoken;
         internal bool mStarted;
 
+        // A message by name, private methods too; a destroyed script gets none
         internal void Send(string methodName)
         {
+            if (mDestroyed)
+                return;
             MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             if (method != null)
                 method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.After(time, repeatRate, this, methodName, () => Send(methodName));
-        }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.After(time, repeatRate, this, methodName, () => Send(methodName));
 
-        public void CancelInvoke()
-        {
-            Engine.sTimers.RemoveAll(t => t.mOwner == this);
-        }
+        public void CancelInvoke() => Engine.sTimers.RemoveAll(t => t.mOwner == this);
 
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.sTimers.Exists(t => t.mOwner == this && t.mName == methodName);
-        }
+        public bool IsInvoking(string methodName) => Engine.sTimers.Exists(t => t.mOwner == this && t.mName == methodName);
     }
 
     public struct Vector3
@@ -429,23 +369,14 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero
-        {
-            get { return new Vector3(0, 0, 0); }
-        }
+        public static Vector3 zero => new Vector3(0, 0, 0);
 
-        public static Vector3 one
-        {
-            get { return new Vector3(1, 1, 1); }
-        }
+        public static Vector3 one => new Vector3(1, 1, 1);
     }
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
     public static class Resources
@@ -469,15 +400,9 @@ namespace UnityEngine
         public bool mute;
         bool mPlaying;
 
-        public bool isPlaying
-        {
-            get { return mPlaying; }
-        }
+        public bool isPlaying => mPlaying;
 
-        public void Play()
-        {
-            mPlaying = clip != null;
-        }
+        public void Play() => mPlaying = clip != null;
     }
 
     // Kept in memory for the run
@@ -491,10 +416,7 @@ namespace UnityEngine
             return sValues.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
         }
 
-        public static void SetInt(string key, int value)
-        {
-            sValues[key] = value;
-        }
+        public static void SetInt(string key, int value) => sValues[key] = value;
 
         public static string GetString(string key, string defaultValue)
         {
@@ -502,15 +424,9 @@ namespace UnityEngine
             return sValues.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
         }
 
-        public static void SetString(string key, string value)
-        {
-            sValues[key] = value;
-        }
+        public static void SetString(string key, string value) => sValues[key] = value;
 
-        public static void DeleteAll()
-        {
-            sValues.Clear();
-        }
+        public static void DeleteAll() => sValues.Clear();
     }
 
     // What the host gives for the frame that Engine.RunFrame runs
