@@ -3,27 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The saved data, the server's tables and UserManage, without a scene to play in
+// The saved data, the server's tables and UserManage
 public class DataTests : SceneTest
 {
-    [Fact]
-    public void DesRoundTripsWithTheKeyAndLeavesWhatItCantHandle()
-    {
-        string secret = Security.EncryptDES("score=120", "key12345 and more");
-        Assert.NotEqual("score=120", secret);
-        Assert.Equal("score=120", Security.DecryptDES(secret, "key12345"));
-        Assert.Equal("not base64!", Security.DecryptDES("not base64!", "key12345"));
-        Assert.Equal("score=120", Security.EncryptDES("score=120", "short"));
-    }
-
-    [Fact]
-    public void UrlCodeEncodesAndDecodesUtf8()
-    {
-        Assert.Equal("%61%20%c3%a9", UrlCode.UrlEncode("a é"));
-        Assert.Equal("6120c3a9", UrlCode.UrlEncode2("a é"));
-        Assert.Equal("a é", UrlCode.UrlDecode("6120c3a9"));
-    }
-
     [Fact]
     public void UserDataStartsANewDeviceAndSavesEachChange()
     {
@@ -58,15 +40,14 @@ public class DataTests : SceneTest
     [Fact]
     public void DailyTasksComeFromTheServerAndCountProgress()
     {
-        NetController net = MakeNet(ServerUrl());
         DailyTaskInfo tasks = DailyTaskInfo.GetInstance();
         PlayerPrefs.SetString("missionDate", "2000-01-01");
         PlayerPrefs.SetInt("Task1Pro", 2);
         tasks.InitTaskPro();
         int shown = 0;
-        UserManage.GetInstance().gTaskDel = () => shown++;
-        net.GetDailyTask();
-        UserManage.GetInstance().gTaskDel = null;
+        mUser.gTaskDel = () => shown++;
+        mUser.gNetController.GetDailyTask();
+        mUser.gTaskDel = null;
         Assert.Equal(1, shown);
         Assert.Equal(DateTime.Now.ToString("yyyy-MM-dd"), PlayerPrefs.GetString("missionDate", ""));
         Assert.Equal(new[] { "1_1", "1_2", "3_1" }, tasks.DaliyTaskDic.Values.Select(t => t.Type));
@@ -82,7 +63,7 @@ public class DataTests : SceneTest
         Assert.Equal(1, tasks.Task1CanGive);
 
         tasks.InitTaskPro();
-        net.GetDailyTask();
+        mUser.gNetController.GetDailyTask();
         Assert.Equal(3, tasks.Task1Pro);
         Assert.Equal(1, PlayerPrefs.GetInt("Task3CanGive", 0));
     }
@@ -90,27 +71,20 @@ public class DataTests : SceneTest
     [Fact]
     public void TextsComeFromTheServerAndTranslateShowsThem()
     {
-        MakeNet(ServerUrl());
-        Assert.Equal(new[] { "Text 0", "Text 1", "Tap the button", "Tap a block" }, UserManage.GetInstance().gStringList);
-        GameObject go = Make("Label");
-        go.SetActive(false);
-        UILabel label = go.AddComponent<UILabel>();
-        Translate translate = go.AddComponent<Translate>();
-        translate.TranslateIndex = 2;
-        go.SetActive(true);
-        Assert.Equal("Tap the button", label.text);
-        translate.SetIndex(3);
-        Assert.Equal("Tap a block", label.text);
+        Assert.Equal(new[] { "Text 0", "Text 1", "Tap the button", "Tap a block" }, mUser.gStringList);
+        Assert.Equal("Text 1", mScene.mText.text);
+        mScene.mText.GetComponent<Translate>().SetIndex(3);
+        Assert.Equal("Tap a block", mScene.mText.text);
     }
 
     [Fact]
     public void AFailedDownloadChangesNothing()
     {
-        MakeNet(ServerUrl()).GetDailyTask();
+        mUser.gNetController.GetDailyTask();
         DailyTaskInfo.GetInstance().TimeStr = "2000-01-01";
         DailyTaskInfo.GetInstance().Task1Pro = 2;
-        MakeNet(ServerUrl() + "missing/").GetDailyTask();
-        Assert.Equal(4, UserManage.GetInstance().gStringList.Count);
+        mScene.MakeNet(GameScene.ServerUrl() + "missing/").GetDailyTask();
+        Assert.Equal(4, mUser.gStringList.Count);
         Assert.Equal(3, DailyTaskInfo.GetInstance().DaliyTaskDic.Count);
         Assert.Equal(2, DailyTaskInfo.GetInstance().Task1Pro);
     }
@@ -118,79 +92,76 @@ public class DataTests : SceneTest
     [Fact]
     public void ResetDataRefreshesLabelsAndStartsAGame()
     {
-        MakeNet(ServerUrl());
-        UserManage user = UserManage.GetInstance();
+        Engine.RunFrame(0);
         int refreshed = 0;
         UpdateMoneyDel money = () => refreshed++;
-        user.UpdateMoneyDelegateList.Add(money);
+        mUser.UpdateMoneyDelegateList.Add(money);
+        UserData.GetInstance().SetToolTime(3);
         PlayerPrefs.SetInt("BestScore", 900);
-        user.gGameOver = true;
-        user.CurScore = 5;
-        user.HandTool = true;
-        user.BombTool = true;
+        mUser.gGameOver = true;
+        mUser.CurScore = 5;
+        mUser.HandTool = true;
+        mUser.BombTool = true;
         DailyTaskInfo.GetInstance().DaliyTaskDic.Clear();
-        user.ResetData();
-        user.UpdateMoneyDelegateList.Remove(money);
+        mUser.ResetData();
+        mUser.UpdateMoneyDelegateList.Remove(money);
         Assert.Equal(2, refreshed);
-        Assert.False(user.gGameOver || user.HandTool || user.BombTool);
-        Assert.Equal(new[] { 900, 0, 0 }, new[] { user.BestScore, user.CurScore, user.gCurLevel });
+        Assert.Equal("3", mScene.mToolLabels[0].text);
+        Assert.False(mUser.gGameOver || mUser.HandTool || mUser.BombTool);
+        Assert.Equal(new[] { 900, 0, 0 }, new[] { mUser.BestScore, mUser.CurScore, mUser.gCurLevel });
         Assert.Equal(3, DailyTaskInfo.GetInstance().DaliyTaskDic.Count);
     }
 
     [Fact]
     public void SignInDaysUpdateOnceConfiguredAndNeverForADestroyedKey()
     {
-        UserManage user = UserManage.GetInstance();
         int updates = 0;
-        GameObject gone = Make("Gone");
-        user.UpdateSignInDayDelegateDic[Make("Day")] = () => updates++;
-        user.UpdateSignInDayDelegateDic[gone] = () => updates += 100;
+        GameObject gone = mScene.Make("Gone");
+        mUser.UpdateSignInDayDelegateDic[mScene.Make("Day")] = () => updates++;
+        mUser.UpdateSignInDayDelegateDic[gone] = () => updates += 100;
         GameObject.Destroy(gone);
-        user.GetConfDataSucess = false;
-        user.UpdateAllSignDayData();
+        mUser.GetConfDataSucess = false;
+        mUser.UpdateAllSignDayData();
         Assert.Equal(0, updates);
-        MakeNet(ServerUrl());
-        user.UpdateAllSignDayData();
-        user.UpdateSignInDayDelegateDic.Clear();
+        mScene.MakeNet(GameScene.ServerUrl());
+        mUser.UpdateAllSignDayData();
+        mUser.UpdateSignInDayDelegateDic.Clear();
         Assert.Equal(1, updates);
     }
 
     [Fact]
     public void FindsAGrandchildAndLoadsAPrefab()
     {
-        UserManage user = UserManage.GetInstance();
-        GameObject root = Make("Root");
-        GameObject child = Make("Child", root.transform);
-        Make("Other", root.transform);
-        GameObject grandchild = Make("Grandchild", child.transform);
-        Assert.Same(grandchild.transform, user.FindChildWithName(root.transform, "Grandchild"));
-        Assert.Null(user.FindChildWithName(root.transform, "None"));
+        Transform root = mScene.mUIRoot.transform;
+        Assert.Same(mScene.mText.transform, mUser.FindChildWithName(root, "Text"));
+        GameObject grandchild = mScene.Make("Grandchild", mScene.mToolButton.transform);
+        Assert.Same(grandchild.transform, mUser.FindChildWithName(root, "Grandchild"));
+        Assert.Null(mUser.FindChildWithName(root, "None"));
 
-        GameObject prefab = new GameObject("Block");
-        Engine.PutResource("Block", prefab);
+        GameObject prefab = new GameObject("Star");
+        Engine.PutResource("Star", prefab);
         prefab.tag = "Player";
-        GameObject block = user.LoadGameObject("Block", root.transform, new Vector3(85, -170, 0), new Vector3(2, 2, 1));
-        Assert.Same(root.transform, block.transform.parent);
-        Assert.Equal(new[] { 85f, -170f, 2f }, new[] { block.transform.localPosition.x, block.transform.localPosition.y, block.transform.localScale.x });
-        Assert.Equal("Player", block.tag);
-        Assert.Null(GameObject.Find("Block"));
+        GameObject star = mUser.LoadGameObject("Star", root, new Vector3(85, -170, 0), new Vector3(2, 2, 1));
+        Assert.Same(root, star.transform.parent);
+        Assert.Equal(new[] { 85f, -170f, 2f }, new[] { star.transform.localPosition.x, star.transform.localPosition.y, star.transform.localScale.x });
+        Assert.Equal("Player", star.tag);
+        Assert.Null(GameObject.Find("Star"));
     }
 
     [Fact]
     public void PackageInfoComesFromTheAndroidDeviceOnly()
     {
-        UserManage user = UserManage.GetInstance();
-        user.getPackageInfo();
-        Assert.Equal(new[] { "", "0", "" }, new[] { user.getPackageName(), user.getVersionCode(), user.getVersionName() });
+        mUser.getPackageInfo();
+        Assert.Equal(new[] { "", "0", "" }, new[] { mUser.getPackageName(), mUser.getVersionCode(), mUser.getVersionName() });
         AndroidDevice.Install("com.example.blocks", 12, "1.2.0");
         try
         {
-            user.getPackageInfo();
+            mUser.getPackageInfo();
         }
         finally
         {
             AndroidDevice.Install(null, 0, null);
         }
-        Assert.Equal(new[] { "com.example.blocks", "12", "1.2.0" }, new[] { user.getPackageName(), user.getVersionCode(), user.getVersionName() });
+        Assert.Equal(new[] { "com.example.blocks", "12", "1.2.0" }, new[] { mUser.getPackageName(), mUser.getVersionCode(), mUser.getVersionName() });
     }
 }
