@@ -81,7 +81,7 @@ public class DailyTaskInfo
                             PlayerPrefs.SetInt("Task1Pro", Task1Pro);
 
                         }
-                        else
+                        if (Task1Pro >= temp.Value.TaskNum && Task1CanGive == 0)
                         {
                             Task1CanGive = 1;
                             PlayerPrefs.SetInt("Task1CanGive", 1);
@@ -95,7 +95,7 @@ public class DailyTaskInfo
                             Task2Pro++;
                             PlayerPrefs.SetInt("Task2Pro", Task2Pro);
                         }
-                        else
+                        if (Task2Pro >= temp.Value.TaskNum && Task2CanGive == 0)
                         {
                             Task2CanGive = 1;
                             PlayerPrefs.SetInt("Task2CanGive", 1);
@@ -109,7 +109,7 @@ public class DailyTaskInfo
                             Task3Pro++;
                             PlayerPrefs.SetInt("Task3Pro", Task3Pro);
                         }
-                        else
+                        if (Task3Pro >= temp.Value.TaskNum && Task3CanGive == 0)
                         {
                             Task3CanGive = 1;
                             PlayerPrefs.SetInt("Task3CanGive", 1);

@@ -56,11 +56,13 @@ public class DataTests : SceneTest
         tasks.AddProgress(1, 1);
         tasks.AddProgress(1, 3);
         Assert.Equal(new[] { 2, 0, 1 }, new[] { tasks.Task1Pro, tasks.Task2Pro, tasks.Task3Pro });
+        Assert.Equal(new[] { 0, 0, 1 }, new[] { tasks.Task1CanGive, tasks.Task2CanGive, tasks.Task3CanGive });
         tasks.AddProgress(1, 3);
         Assert.Equal(new[] { 3, 0, 1 }, new[] { tasks.Task1Pro, tasks.Task2Pro, tasks.Task3Pro });
-        Assert.Equal(new[] { 0, 0, 1 }, new[] { tasks.Task1CanGive, tasks.Task2CanGive, tasks.Task3CanGive });
+        Assert.Equal(new[] { 1, 0, 1 }, new[] { tasks.Task1CanGive, tasks.Task2CanGive, tasks.Task3CanGive });
+        tasks.Task1CanGive = 2;
         tasks.AddProgress(1, 1);
-        Assert.Equal(1, tasks.Task1CanGive);
+        Assert.Equal(2, tasks.Task1CanGive);
 
         tasks.InitTaskPro();
         mUser.gNetController.GetDailyTask();
