@@ -34,7 +34,7 @@ public class Security
         }
         catch
         {
-            return encryptString;
+            return null;
         }
     }
 
@@ -64,7 +64,7 @@ public class Security
         }
         catch
         {
-            return decryptString;
+            return null;
         }
     }
 

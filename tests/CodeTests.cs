@@ -3,13 +3,13 @@ using Xunit;
 public class CodeTests
 {
     [Fact]
-    public void DesRoundTripsWithTheKeyAndLeavesWhatItCantHandle()
+    public void DesRoundTripsWithTheKeyAndFailsWithNull()
     {
         string secret = Security.EncryptDES("score=120", "key12345 and more");
         Assert.NotEqual("score=120", secret);
         Assert.Equal("score=120", Security.DecryptDES(secret, "key12345"));
-        Assert.Equal("not base64!", Security.DecryptDES("not base64!", "key12345"));
-        Assert.Equal("score=120", Security.EncryptDES("score=120", "short"));
+        Assert.Null(Security.DecryptDES("not base64!", "key12345"));
+        Assert.Null(Security.EncryptDES("score=120", "short"));
     }
 
     [Fact]
