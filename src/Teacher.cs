@@ -29,7 +29,7 @@ public class Teacher : MonoBehaviour
 	public void SetHandPos(Vector3 pos)
 	{
 		if(!Hand.gameObject.activeSelf)return;
-		Hand.localPosition = new Vector3(pos.x - 50f, pos.y - 80f, pos.y);
+		Hand.localPosition = new Vector3(pos.x - 50f, pos.y - 80f, pos.z);
 		float x = pos.x;float y = pos.y;
 		if(x < minx)
 			x = minx;
