@@ -14,7 +14,7 @@ public class Security
 
         try
         {
-            byte[] Key = System.Text.Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8)); ;
+            byte[] Key = System.Text.Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8));
 
             byte[] Vector = System.Text.Encoding.UTF8.GetBytes(keystr);
 

@@ -76,7 +76,7 @@ public class Teacher : MonoBehaviour
     {
         obj.transform.parent = widget.transform;
         obj.transform.localScale = localscal;
-        obj.transform.localPosition = localpos;;
+        obj.transform.localPosition = localpos;
         OnlyDisplayObjList.Add(obj);
     }
     public void AddDisplayObj(GameObject obj)

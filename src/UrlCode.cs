@@ -44,7 +44,6 @@ public class UrlCode
                    System.Globalization.NumberStyles.HexNumber);
             j += 2;
         }
-        str = System.Text.Encoding.UTF8.GetString(returnBytes);
-        return str;
+        return System.Text.Encoding.UTF8.GetString(returnBytes);
     }
 }
