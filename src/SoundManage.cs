@@ -64,7 +64,7 @@ public class SoundManage : MonoBehaviour {
 
         
     }
-	//播放音浦浣
+	//播放音效
     public void PlaySound(float time,string soundname)
    {
         AudioClip clip = Resources.Load("Sounds/" + soundname) as AudioClip;
